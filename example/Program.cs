@@ -258,6 +258,7 @@ public class Player
         stopwatch.gameOverScreen = gameOverScreen;
 
         PauseGameScript pause = Add<PauseGameScript>("PauseGame", 0f, 0f);
+        rain.pauseGameScript = pause;
         pause.pauseGameScreen = pauseScreen;
         pause.gameOverScreen = gameOverScreen;
         pause.umbrella = umbrella.gameObject;

@@ -4,6 +4,7 @@ public class GameController : MonoBehaviour
 {
     public UmbrellaController umbrellaController;
     public GameObject gameOverScreen;
+    public PauseGameScript pauseGameScript;
     // Start is called before the first frame update
     void Start()
     {
@@ -26,8 +27,10 @@ public class GameController : MonoBehaviour
         if (other.CompareTag("Square"))
        {
             gameOverScreen.SetActive(true);
-            // Only the movement flag is cleared here, so the umbrella script itself stays enabled.
+            // The movement flag is cleared here; SetGameOver also disables the umbrella script, stops
+            // time and the stopwatch, and records the high score.
             umbrellaController.SetMovementEnabled(false);
+            pauseGameScript.SetGameOver(true);
         }
     }
     

@@ -18,7 +18,9 @@ public class PlayAgainButton : MonoBehaviour
     //restart the game button
     public void RestartGame()
     {
-        // Reloading the active scene by index resets every object in it to its starting state.
+        // Reloading the active scene by index resets every object in it to its starting state;
+        // time is resumed first, since game over stopped it and the time scale outlives the reload.
+        Time.timeScale = 1f; //resume time
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 }
