@@ -91,11 +91,7 @@ public class Player
         else if (words[0] == "click")
         {
             GameObject button = Named(words[1]);
-            if (button != null && onClick.ContainsKey(button))
-            {
-                onClick[button]();
-            }
-            Frame();
+            Frame(button != null && onClick.ContainsKey(button) ? onClick[button] : null);
         }
         else
         {
@@ -103,11 +99,11 @@ public class Player
             GameObject target = Named(words[words.Length - 1]);
             if (source != null && target != null && words[0] == "rain")
             {
-                Send(source, "OnParticleCollision", target);
+                Frame(() => Send(source, "OnParticleCollision", target));
             }
             else if (source != null && target != null)
             {
-                Send(source, "OnCollisionEnter", new Collision { gameObject = target });
+                Frame(() => Send(source, "OnCollisionEnter", new Collision { gameObject = target }));
             }
         }
     }
@@ -123,8 +119,9 @@ public class Player
         return found;
     }
 
-    // One frame: Start once before an enabled script's first Update, then Update, then the scene asked for.
-    void Frame()
+    // One frame: Start once before an enabled script's first Update, then the frame's clicks and
+    // collisions, then Update, then the scene asked for.
+    void Frame(Action events = null)
     {
         Time.deltaTime = Step * Time.timeScale;
         Time.time += Time.deltaTime;
@@ -136,6 +133,7 @@ public class Player
                 Call(script, "Start");
             }
         }
+        events?.Invoke();
         foreach (MonoBehaviour script in scripts.Where(Running))
         {
             if (started.Contains(script))
