@@ -97,13 +97,11 @@ public class Player
         {
             GameObject source = Named(words[0] == "rain" ? "Rain" : words[1]);
             GameObject target = Named(words[words.Length - 1]);
-            if (source != null && target != null && words[0] == "rain")
+            if (source != null && target != null)
             {
-                Frame(() => Send(source, "OnParticleCollision", target));
-            }
-            else if (source != null && target != null)
-            {
-                Frame(() => Send(source, "OnCollisionEnter", new Collision { gameObject = target }));
+                string message = words[0] == "rain" ? "OnParticleCollision" : "OnCollisionEnter";
+                object hit = words[0] == "rain" ? target : new Collision { gameObject = target };
+                Frame(() => Send(source, message, hit));
             }
         }
     }
@@ -160,7 +158,7 @@ public class Player
 
     static void Send(GameObject target, string message, object arg)
     {
-        foreach (MonoBehaviour script in target.components.ToList())
+        foreach (MonoBehaviour script in target.components)
         {
             Call(script, message, arg);
         }
