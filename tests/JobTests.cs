@@ -85,8 +85,9 @@ public class JobTests
                 most[i] = System.Math.Max(most[i], x);
             }
         }
-        Assert.All(least, x => Assert.True(x < -6f));
-        Assert.All(most, x => Assert.True(x > 6f));
+        // Seen every 0.1 s at up to 5 units a second, so within 0.5 of each edge it reached.
+        Assert.All(least, x => Assert.True(x < -5.6f));
+        Assert.All(most, x => Assert.True(x > 5.6f));
         float[] speeds = names.Select(n => Script<Square>(player, n).speed).ToArray();
         Assert.All(speeds, speed => Assert.InRange(speed, 1f, 5f));
         Assert.Equal(3, speeds.Distinct().Count());
