@@ -230,7 +230,6 @@ public class Player
     void GameScreen()
     {
         Camera camera = Add<Camera>("Main Camera", 0f, 0f);
-        camera.gameObject.tag = "MainCamera";
         camera.transform.position = new Vector3(0f, 0f, -10f);
         camera.pixelWidth = 800;
         camera.pixelHeight = 600;
